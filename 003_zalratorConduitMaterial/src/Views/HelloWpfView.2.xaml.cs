@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace zalrator.ConduitMaterial.Views
+{
+    /// <summary>
+    /// HelloWpfView
+    /// </summary>
+    public partial class HelloWpfView
+    {
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+
+namespace zalrator.Revit.Api.Extensions
+{
+    /// <summary>
+    /// Downloads one URL into a folder, keeping the last URL segment as the file name. A .zip is
+    /// extracted beside itself and then deleted.
+    /// </summary>
+    public class DownloadController
+    {
+        private readonly string _url;
+        private readonly string _fullPathWhereToSave;
+        private bool _result;
+
+        public DownloadController(string url, string fullPathWhereToSave)
+        {
+            if (string.IsNullOrEmpty(url)) throw new ArgumentNullException("url");
+            if (string.IsNullOrEmpty(fullPathWhereToSave)) throw new ArgumentNullException("fullPathWhereToSave");
+
+            FileInfo info = new FileInfo(fullPathWhereToSave);
+
+            string[] strSplit = url.Split('/');
+            string nameFile = strSplit[strSplit.Length - 1];
+            fullPathWhereToSave = Path.Combine(fullPathWhereToSave, nameFile);
+
+            _url = url;
+            _fullPathWhereToSave = fullPathWhereToSave;
+        }
+
+        /// <summary>
+        /// Every exception, including invalid arguments, becomes false.
+        /// </summary>
+        public static bool DownloadFile(string url, string fullPathWhereToSave)
+        {
+            try
+            {
+                return new DownloadController(url, fullPathWhereToSave).StartDownload();
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private bool StartDownload()
+        {
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(_fullPathWhereToSave));
+                // An existing file with the same name is renamed aside first, so the new download
+                // does not collide with it.
+                if (File.Exists(_fullPathWhereToSave))
+                {
+                    FileInfo fileInfo = new FileInfo(_fullPathWhereToSave);
+                    MakeOld(fileInfo);
+                }
+
+                using (WebClient webClient = new WebClient())
+                {
+                    Uri _uriToDownload = new Uri(_url);
+                    webClient.DownloadProgressChanged += WebClientDownloadProgressChanged;
+                    webClient.DownloadFileCompleted += WebClientDownloadCompleted;
+                    Console.WriteLine("Downloading file:");
+
+                    // DownloadFileAsync returns before the transfer ends, so _result and
+                    // File.Exists are read at that moment. The completed handler runs later.
+                    webClient.DownloadFileAsync(_uriToDownload, _fullPathWhereToSave);
+                    return _result && File.Exists(_fullPathWhereToSave);
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("Was not able to download file!");
+                Console.Write(ex);
+                return false;
+            }
+        }
+
+        private void WebClientDownloadProgressChanged(Object sender, DownloadProgressChangedEventArgs e)
+        {
+            Console.Write(string.Format("\r     -->    {0}%.", e.ProgressPercentage));
+        }
+        private void WebClientDownloadCompleted(Object sender, AsyncCompletedEventArgs args)
+        {
+            // Only cancellation counts as failure here. args.Error is null on cancellation without
+            // error.
+            _result = !args.Cancelled;
+            if (!_result)
+            {
+                Console.Write(args.Error.ToString());
+            }
+            Console.WriteLine(Environment.NewLine + "Download finished!");
+
+            FileInfo fileInfo = new FileInfo(_fullPathWhereToSave);
+            // Extraction throws if any entry already exists in the target folder. That error is
+            // logged and the zip is still deleted.
+            if (fileInfo.Extension == ".zip")
+            {
+                string newDirectory = fileInfo.Directory.FullName;
+                try
+                {
+                    ZipFile.ExtractToDirectory(_fullPathWhereToSave, newDirectory);
+                }
+                catch(Exception ex)
+                {
+                    Console.WriteLine("Zip Extract Error: " + ex);
+                }
+                try
+                {
+                    fileInfo.Delete();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Zip Delete Error: " + ex);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Renames to name_old_&lt;ticks&gt;.ext, then deletes that renamed file. The delete is
+        /// best effort.
+        /// </summary>
+        private void MakeOld(FileInfo fileInfo)
+        {
+            string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileInfo.Name);
+            string extension = fileInfo.Extension;
+
+            string oldFileNameWithoutExtension = fileNameWithoutExtension + "_old_" + DateTime.Now.Ticks.ToString();
+            string oldFileName = oldFileNameWithoutExtension + extension;
+            fileInfo.MoveTo(fileInfo.Directory.FullName + "\\" + oldFileName);
+            try
+            {
+                fileInfo.Delete();
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
