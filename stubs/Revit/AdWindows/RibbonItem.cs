@@ -1,0 +1,24 @@
+// Stand-in for Revit's AdWindows (Revit is Windows only and served by no registry): only what this suite calls.
+namespace Autodesk.Windows
+{
+    /// <summary>
+    /// A ribbon item; one made through RevitAPIUI has the id "CustomCtrl_%CustomCtrl_%tab%panel%item".
+    /// </summary>
+    public class RibbonItem
+    {
+        /// <summary>Identifier of the item.</summary>
+        public string Id { get; set; }
+
+        /// <summary>Name of the item.</summary>
+        public string Name { get; set; }
+
+        /// <summary>Shown text of the item.</summary>
+        public string Text { get; set; }
+
+        /// <summary>Whether the item is shown.</summary>
+        public bool IsVisible { get; set; } = true;
+
+        /// <summary>Whether the item can be pressed.</summary>
+        public bool IsEnabled { get; set; } = true;
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Revit's RevitAPI (Revit is Windows only and served by no registry): only what this suite calls.
+namespace Autodesk.Revit.DB
+{
+    /// <summary>A type of a loadable family.</summary>
+    public class FamilySymbol : ElementType
+    {
+        internal FamilySymbol(Document document, string name, BuiltInCategory category) : base(document, name, category) { }
+    }
+}
