@@ -48,6 +48,9 @@ namespace zalrator.AddDomain
         public Result OnStartup(UIControlledApplication a)
         {
             app = a;
+            // The first touch of Api runs its static constructor, which starts the entitlement
+            // check; its headers read App.Revit, which needs app.
+            Api.Check();
             // Both events try to capture the UIApplication; whichever fires first wins, since
             // UpdateUIApplication keeps only the first one.
             a.ControlledApplication.ApplicationInitialized += OnApplicationInitialized;
