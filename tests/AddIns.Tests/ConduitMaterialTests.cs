@@ -7,6 +7,8 @@ using Evretec.Abstractions.V9;
 using Evretec.Core.V9;
 using Evretec.Revit.ExtensibleUpdate;
 using Evretec.Revit.V9;
+using Evretec.Revit.V9.UI;
+using zalrator.ConduitMaterial.Revit;
 using zalrator.ConduitMaterial.Services;
 using zalrator.ConduitMaterial.Services.ExtensibleStorage;
 using zalrator.ConduitMaterial.Services.Updaters;
@@ -76,6 +78,25 @@ namespace AddIns.Tests
             RevitSession.Change(document, () => cableTray = CableTray.Create(document, RevitSession.First<CableTrayType>(document).Id,
                 new XYZ(0, 0, 0), new XYZ(10, 0, 0), RevitSession.First<Level>(document).Id));
             return cableTray;
+        }
+
+        [Fact]
+        public void RibbonPanelInUseGetsASuffixedNameWithTheSameTitle()
+        {
+            var first = new App();
+            var second = new App();
+            first.OnCreateRibbon(new RibbonManager(session.UIControlledApplication));
+            second.OnCreateRibbon(new RibbonManager(session.UIControlledApplication));
+
+            var panels = session.UIControlledApplication.GetRibbonPanels("zalrator").Where(p => p.Name.StartsWith("ConduitMaterial")).ToList();
+            Assert.Equal(2, panels.Count);
+            Assert.Equal("ConduitMaterial", panels[0].Name);
+            Assert.StartsWith("ConduitMaterial ", panels[1].Name);
+            Assert.All(panels, panel => Assert.Equal("ConduitMaterial", panel.Title));
+
+            second.ClosePanel();
+            Assert.False(panels[1].Visible);
+            Assert.True(panels[0].Visible);
         }
 
         [Fact]
