@@ -18,7 +18,7 @@ namespace Autodesk.Revit.UI
         public Document Document { get; }
 
         /// <summary>The elements selected in the document.</summary>
-        public Selection.Selection Selection => new Selection.Selection(Document);
+        public Selection.Selection Selection => new Selection.Selection();
 
         /// <summary>The open views: the active view, when there is one.</summary>
         public IList<UIView> GetOpenUIViews()
