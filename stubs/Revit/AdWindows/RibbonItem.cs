@@ -14,11 +14,5 @@ namespace Autodesk.Windows
 
         /// <summary>Shown text of the item.</summary>
         public string Text { get; set; }
-
-        /// <summary>Whether the item is shown.</summary>
-        public bool IsVisible { get; set; } = true;
-
-        /// <summary>Whether the item can be pressed.</summary>
-        public bool IsEnabled { get; set; } = true;
     }
 }

@@ -10,8 +10,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Category> items = new List<Category>();
 
-        public int Size => items.Count;
-
         public bool Insert(Category category)
         {
             if (Contains(category))

@@ -30,7 +30,7 @@ namespace Autodesk.Revit.DB
             var definition = new ExternalDefinition(options);
             definitions.Add(definition);
             File.AppendAllText(file.Filename, string.Join("\t", "PARAM", definition.GUID, definition.Name, definition.ParameterType, group.Name,
-                options.Visible ? 1 : 0, options.Description, options.UserModifiable ? 1 : 0) + Environment.NewLine);
+                options.Visible ? 1 : 0, options.Description) + Environment.NewLine);
             return definition;
         }
     }

@@ -9,8 +9,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Element> items = new List<Element>();
 
-        public int Size => items.Count;
-
         public bool Insert(Element element)
         {
             if (items.Contains(element))

@@ -21,7 +21,5 @@ namespace Autodesk.Revit.DB
         public string Description { get; set; } = "";
 
         public bool Visible { get; set; } = true;
-
-        public bool UserModifiable { get; set; } = true;
     }
 }

@@ -88,8 +88,6 @@ namespace Autodesk.Revit.DB
             return status = TransactionStatus.RolledBack;
         }
 
-        public TransactionStatus GetStatus() => status;
-
         public void Dispose()
         {
             if (status == TransactionStatus.Started)
