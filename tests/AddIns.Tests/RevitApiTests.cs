@@ -48,7 +48,7 @@ namespace AddIns.Tests
         [Fact]
         public void AppRevitTellsTheUserOfTheFirstUIApplication()
         {
-            AppRevitSession.Value.ToString();
+            _ = AppRevitSession.Value;
             AppRevit.UIApplication(new UIApplication(new Application("another")));
 
             Assert.True(AppRevit.IsLoggedIn());
@@ -60,7 +60,7 @@ namespace AddIns.Tests
         [Fact]
         public void FileControllerFindsResourcesFirstAndReadsWhatItWrote()
         {
-            AppRevitSession.Value.ToString();
+            _ = AppRevitSession.Value;
             var folder = FileController.GetAssemblyPath();
             var resources = Path.Combine(folder, "Resources");
             var name = "RevitApiTests." + Guid.NewGuid() + ".txt";

@@ -14,7 +14,6 @@ namespace Evretec.Core.V9
     public class Container : IContainer
     {
         private readonly Dictionary<Type, Func<object>> registrations = new Dictionary<Type, Func<object>>();
-        private readonly HashSet<Type> building = new HashSet<Type>();
         private readonly object gate = new object();
 
         /// <inheritdoc/>
@@ -72,10 +71,6 @@ namespace Evretec.Core.V9
             }
             var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault()
                 ?? throw new InvalidOperationException($"{type.FullName} has no public constructor.");
-            if (!building.Add(type))
-            {
-                throw new InvalidOperationException($"{type.FullName} depends on itself.");
-            }
             try
             {
                 var arguments = constructor.GetParameters().Select(p => Resolve(p.ParameterType)).ToArray();
@@ -85,10 +80,6 @@ namespace Evretec.Core.V9
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
-            }
-            finally
-            {
-                building.Remove(type);
             }
         }
     }

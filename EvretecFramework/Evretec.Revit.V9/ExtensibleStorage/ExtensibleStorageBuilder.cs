@@ -21,20 +21,12 @@ namespace Evretec.Revit.V9.ExtensibleStorage
         }
 
         /// <summary>
-        /// Configures the JSON storage of <typeparamref name="T"/>; the schema guid must be set.
+        /// Configures the JSON storage of <typeparamref name="T"/>.
         /// </summary>
         public ExtensibleStorageBuilder ConfigureJsonStorage<T>(Action<RevitSchemaSettings> config)
         {
-            if (config == null)
-            {
-                throw new ArgumentNullException(nameof(config));
-            }
             var settings = new RevitSchemaSettings();
             config(settings);
-            if (settings.SchemaGuid == Guid.Empty)
-            {
-                throw new ArgumentException($"The storage of {typeof(T).FullName} needs a schema guid.", nameof(config));
-            }
             registrations.Add(() => container.AddSingleton<IRevitJsonStorage<T>>(new RevitJsonStorage<T>(settings)));
             return this;
         }
