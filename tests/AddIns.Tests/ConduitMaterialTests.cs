@@ -173,6 +173,16 @@ namespace AddIns.Tests
         }
 
         [Fact]
+        public void NoTypesAndNoGeometryAreNoErrors()
+        {
+            // A family holds no conduit or cable tray types; a level has no model geometry.
+            var family = session.Application.NewFamilyDocument("Generic Model.rft");
+            Assert.False(container.Resolve<ConduitMaterialService>().IsMaterialParameterExists(family));
+            Assert.False(container.Resolve<CableTrayMaterialService>().IsMaterialParameterExists(family));
+            container.Resolve<PaintService>().PaintElementFaces(RevitSession.First<Level>(document), ElementId.InvalidElementId);
+        }
+
+        [Fact]
         public void UpdatersRegisterOnlyWhereTheParameterExistsAndTheSwitchIsOn()
         {
             SwitchOn(conduit: true, cableTray: false);

@@ -75,9 +75,9 @@ namespace zalrator.ConduitMaterial.Services
 
         public Parameter FindCableTrayTypeParameter(Document document)
         {
-            // Only the first type is checked; with no cable tray types the lookup runs on null.
+            // Only the first type is checked; with no cable tray types there is no parameter.
             CableTrayType cableTrayType = this.SelectCableTrayTypes(document).FirstOrDefault();
-            return GetMaterialParameter(cableTrayType);
+            return cableTrayType == null ? null : GetMaterialParameter(cableTrayType);
         }
 
         public bool IsMaterialParameterExists(Document document)

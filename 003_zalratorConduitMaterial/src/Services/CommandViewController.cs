@@ -111,12 +111,13 @@ namespace zalrator.ConduitMaterial.Services
                     var dialogResult = view.DialogResult;
                     if (dialogResult == true)
                     {
-                        // The stored data is written only on OK, but the transaction commits
-                        // either way; after Cancel the checkbox values edited in the dialog still
-                        // drive the updates below.
+                        // The stored data is written only on OK. Cancel returns before the
+                        // updates, and the unassimilated group rolls back when it is disposed.
                         storageService.SetData(document, conduitMaterialData);
                     }
                     transaction.Commit();
+                    if (dialogResult != true)
+                        return;
                 }
 
                 // The shared parameter is created only when at least one kind is chosen, and

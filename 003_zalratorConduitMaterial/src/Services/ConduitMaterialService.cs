@@ -62,9 +62,9 @@ namespace zalrator.ConduitMaterial.Services
 
         public Parameter FindConduitTypeParameter(Document document)
         {
-            // Only the first type is checked; with no conduit types the lookup runs on null.
+            // Only the first type is checked; with no conduit types there is no parameter.
             var conduitType = this.SelectConduitTypes(document).FirstOrDefault();
-            return GetMaterialParameter(conduitType);
+            return conduitType == null ? null : GetMaterialParameter(conduitType);
         }
 
         public bool IsMaterialParameterExists(Document document)

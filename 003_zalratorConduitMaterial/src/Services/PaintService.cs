@@ -8,6 +8,8 @@ namespace zalrator.ConduitMaterial.Services
         {
             var document = element.Document;
             var geoElement = element.get_Geometry(options);
+            // An element without model geometry, such as a room or an annotation, has no faces.
+            if (geoElement == null) return;
             foreach (var geoObj in geoElement)
             {
                 // Only top-level solids are painted; geometry instances and other objects are
