@@ -96,11 +96,12 @@ namespace AddIns.Tests
 
             using (var server = new FileServer(("/files/report.txt", Encoding.UTF8.GetBytes("new")), ("/files/pack.zip", zip.ToArray())))
             {
-                DownloadController.DownloadFile(server.Url + "files/report.txt", folder);
-                Assert.True(WaitFor(() => File.Exists(Path.Combine(folder, "report.txt")) && File.ReadAllText(Path.Combine(folder, "report.txt")) == "new"));
+                // The download is over when DownloadFile returns.
+                Assert.True(DownloadController.DownloadFile(server.Url + "files/report.txt", folder));
+                Assert.Equal("new", File.ReadAllText(Path.Combine(folder, "report.txt")));
 
                 DownloadController.DownloadFile(server.Url + "files/pack.zip", folder);
-                Assert.True(WaitFor(() => File.Exists(Path.Combine(folder, "inside.txt")) && !File.Exists(Path.Combine(folder, "pack.zip"))));
+                Assert.False(File.Exists(Path.Combine(folder, "pack.zip")));
                 Assert.Equal("zipped", File.ReadAllText(Path.Combine(folder, "inside.txt")));
             }
             Directory.Delete(folder, true);
@@ -115,23 +116,6 @@ namespace AddIns.Tests
             new UriService().Open("help/page.html");
             Assert.Throws<NullReferenceException>(() => UriController.Open(null));
             Assert.Throws<NullReferenceException>(() => new UriService().Open(null));
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100; i++)
-            {
-                try
-                {
-                    if (condition()) return true;
-                }
-                catch (IOException)
-                {
-                    // Still being written.
-                }
-                Thread.Sleep(100);
-            }
-            return false;
         }
 
         /// <summary>

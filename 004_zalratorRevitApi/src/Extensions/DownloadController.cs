@@ -66,9 +66,9 @@ namespace zalrator.Revit.Api.Extensions
                     webClient.DownloadFileCompleted += WebClientDownloadCompleted;
                     Console.WriteLine("Downloading file:");
 
-                    // DownloadFileAsync returns before the transfer ends, so _result and
-                    // File.Exists are read at that moment. The completed handler runs later.
-                    webClient.DownloadFileAsync(_uriToDownload, _fullPathWhereToSave);
+                    // The task ends after the completed handler has run, so _result and File.Exists
+                    // are read once the transfer is over. A failed transfer throws into the catch.
+                    webClient.DownloadFileTaskAsync(_uriToDownload, _fullPathWhereToSave).Wait();
                     return _result && File.Exists(_fullPathWhereToSave);
                 }
             }
@@ -86,9 +86,9 @@ namespace zalrator.Revit.Api.Extensions
         }
         private void WebClientDownloadCompleted(Object sender, AsyncCompletedEventArgs args)
         {
-            // Only cancellation counts as failure here. args.Error is null on cancellation without
+            // Cancellation and errors count as failure. args.Error is null on cancellation without
             // error.
-            _result = !args.Cancelled;
+            _result = !args.Cancelled && args.Error == null;
             if (!_result)
             {
                 Console.Write(args.Error.ToString());
@@ -96,9 +96,9 @@ namespace zalrator.Revit.Api.Extensions
             Console.WriteLine(Environment.NewLine + "Download finished!");
 
             FileInfo fileInfo = new FileInfo(_fullPathWhereToSave);
-            // Extraction throws if any entry already exists in the target folder. That error is
-            // logged and the zip is still deleted.
-            if (fileInfo.Extension == ".zip")
+            // Only a finished download is extracted. Extraction throws if any entry already exists
+            // in the target folder. That error is logged and the zip is still deleted.
+            if (_result && fileInfo.Extension == ".zip")
             {
                 string newDirectory = fileInfo.Directory.FullName;
                 try

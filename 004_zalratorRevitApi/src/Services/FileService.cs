@@ -75,19 +75,19 @@ namespace zalrator.Revit.Api.Services
                     path = info.DirectoryName;
                 }
 
-                // Example: from C:\X\A.bundle\Contents\2021, i is 2. With upPath 0 one ".." is
-                // added, and the DirectoryName of that path is C:\X\A.bundle. With upPath 1 no
-                // ".." is added, so the result is ...\Contents. A larger upPath stops nearer to
-                // the assembly.
+                // Example: from C:\X\A.bundle\Contents\2021, i is 2. With upPath 0 two ".." are
+                // added, and the full path of that is C:\X\A.bundle. With upPath 1 one ".." is
+                // added, so the result is ...\Contents. A larger upPath stops nearer to the
+                // assembly.
                 if (i < finder)
                 {
                     path = directory;
-                    for (int p = 1 + upPath; p < i; p++)
+                    for (int p = upPath; p < i; p++)
                     {
                         path = Path.Combine(path, "..");
                     }
                     FileInfo info = new FileInfo(path);
-                    path = info.DirectoryName;
+                    path = info.FullName;
                     return path;
                 }
             }
@@ -186,13 +186,14 @@ namespace zalrator.Revit.Api.Services
         }
 
         /// <summary>
-        /// The stream is handed to BitmapFrame and is not disposed here. Decode errors yield null.
+        /// The image is read whole on load, so the file is closed at once. Decode errors yield null.
         /// </summary>
         private BitmapSource GetFileBitmapSource(string path)
         {
             try
             {
-                return BitmapFrame.Create(File.OpenRead(path));
+                using (Stream stream = File.OpenRead(path))
+                    return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
             }
             catch { }
             return null;
@@ -212,23 +213,21 @@ namespace zalrator.Revit.Api.Services
 
         /// <summary>
         /// An existing file is overwritten in place. Otherwise a new file goes into the folder from
-        /// GetFolderPath. Returns true even if the write itself failed silently.
+        /// GetFolderPath. Returns false when the write itself failed.
         /// </summary>
         public bool SetFile(string name, string text)
         {
             string path = GetFilePath(name);
             if (path is object)
             {
-                SetFileResource(path, text);
-                return true;
+                return SetFileResource(path, text);
             }
 
             path = GetFolderPath();
             if (path is object)
             {
                 path = Path.Combine(path, name);
-                SetFileResource(path, text);
-                return true;
+                return SetFileResource(path, text);
             }
 
             return false;
@@ -257,7 +256,7 @@ namespace zalrator.Revit.Api.Services
             return false;
         }
 
-        private void SetFileResource(string path, string text)
+        private bool SetFileResource(string path, string text)
         {
             try
             {
@@ -266,7 +265,9 @@ namespace zalrator.Revit.Api.Services
             }
             catch (Exception)
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -400,9 +401,8 @@ namespace zalrator.Revit.Api.Services
             {
                 if (stream == null) return null;
 
-                // Embedded text is read with the system ANSI code page, unlike disk files, which
-                // are read as UTF-8.
-                using (StreamReader reader = new StreamReader(stream, Encoding.Default))
+                // Embedded text is read as UTF-8, like disk files.
+                using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
                 {
                     return reader.ReadToEnd();
                 }

@@ -58,8 +58,8 @@ namespace zalrator.Revit.Api.EvriTia.Extensions
             {
                 if (stream == null) return null;
 
-                // Embedded text is read with the system ANSI code page.
-                using (StreamReader reader = new StreamReader(stream, Encoding.Default))
+                // Embedded text is read as UTF-8, like disk files.
+                using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
                 {
                     return reader.ReadToEnd();
 

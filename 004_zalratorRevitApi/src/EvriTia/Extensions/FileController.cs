@@ -71,12 +71,12 @@ namespace zalrator.Revit.Api.EvriTia.Extensions
                 if (i < finder)
                 {
                     path = directory;
-                    for (int p = 1 + upPath; p < i; p++)
+                    for (int p = upPath; p < i; p++)
                     {
                         path = Path.Combine(path, "..");
                     }
                     FileInfo info = new FileInfo(path);
-                    path = info.DirectoryName;
+                    path = info.FullName;
                     return path;
                 }
             }
@@ -274,7 +274,8 @@ namespace zalrator.Revit.Api.EvriTia.Extensions
         {
             try
             {
-                return BitmapFrame.Create(File.OpenRead(path));
+                using (Stream stream = File.OpenRead(path))
+                    return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
             }
             catch { }
             return null;

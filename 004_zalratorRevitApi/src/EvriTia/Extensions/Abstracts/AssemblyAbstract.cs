@@ -118,12 +118,12 @@ namespace zalrator.Revit.Api.EvriTia.Extensions.Abstracts
                 if (i < finder)
                 {
                     path = directory;
-                    for (int p = 1 + upPath; p < i; p++)
+                    for (int p = upPath; p < i; p++)
                     {
                         path = Path.Combine(path, "..");
                     }
                     FileInfo info = new FileInfo(path);
-                    path = info.DirectoryName;
+                    path = info.FullName;
                     return path;
                 }
             }

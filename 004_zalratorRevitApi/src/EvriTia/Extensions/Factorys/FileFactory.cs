@@ -154,7 +154,8 @@ namespace zalrator.Revit.Api.EvriTia.Extensions.Factorys
         {
             try
             {
-                return BitmapFrame.Create(File.OpenRead(path));
+                using (Stream stream = File.OpenRead(path))
+                    return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
             }
             catch { }
             return null;
@@ -205,9 +206,8 @@ namespace zalrator.Revit.Api.EvriTia.Extensions.Factorys
             {
                 if (stream == null) return null;
 
-                // Embedded text is read with the system ANSI code page, while disk files are read
-                // as UTF-8.
-                using (StreamReader reader = new StreamReader(stream, Encoding.Default))
+                // Embedded text is read as UTF-8, like disk files.
+                using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
                 {
                     return reader.ReadToEnd();
 
