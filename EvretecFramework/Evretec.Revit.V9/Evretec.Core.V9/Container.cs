@@ -14,7 +14,6 @@ namespace Evretec.Core.V9
     public class Container : IContainer
     {
         private readonly Dictionary<Type, Func<object>> registrations = new Dictionary<Type, Func<object>>();
-        private readonly object gate = new object();
 
         /// <inheritdoc/>
         public void AddSingleton<TContract, TImpl>() where TImpl : TContract
@@ -49,18 +48,12 @@ namespace Evretec.Core.V9
 
         private void Register(Type contract, Func<object> factory)
         {
-            lock (gate)
-            {
-                registrations[contract] = factory;
-            }
+            registrations[contract] = factory;
         }
 
         private object Resolve(Type type)
         {
-            lock (gate)
-            {
-                return registrations.TryGetValue(type, out var factory) ? factory() : Create(type);
-            }
+            return registrations.TryGetValue(type, out var factory) ? factory() : Create(type);
         }
 
         private object Create(Type type)
