@@ -44,12 +44,12 @@ namespace zalrator.ConduitMaterial.Services
         public void UpdateMaterialCableTrayType(CableTrayType cableTrayType)
         {
             var parameter = this.GetMaterialParameter(cableTrayType);
-            var conduitMaterialId = parameter.AsElementId();
+            var cableTrayMaterialId = parameter.AsElementId();
             var bendMaterialId = GetBendMaterial(cableTrayType);
 
             // An existing material is never overwritten; only an unset value takes the bend
             // material, which may itself be InvalidElementId.
-            if (conduitMaterialId == ElementId.InvalidElementId)
+            if (cableTrayMaterialId == ElementId.InvalidElementId)
             {
                 parameter.Set(bendMaterialId);
             }

@@ -19,7 +19,7 @@ namespace zalrator.ConduitMaterial.Services
                 },
                 Type = ParameterType.Material,
                 Group = BuiltInParameterGroup.PG_GEOMETRY,
-                Isntance = false,
+                IsInstance = false,
                 Visible = true,
                 Guid = new System.Guid("E40AB5C1-8280-41A2-B7BF-FE34F1B3CC9F"),
             };

@@ -14,7 +14,7 @@ namespace zalrator.ConduitMaterial.Services
         /// </summary>
         public bool CreateSharedParameter(
             Document document,
-            string name, ParameterType type, BuiltInParameterGroup group, CategorySet categorySet, string description, bool isntance, bool visible, Guid guid)
+            string name, ParameterType type, BuiltInParameterGroup group, CategorySet categorySet, string description, bool isInstance, bool visible, Guid guid)
         {
             if (SelectSharedParameter(document, guid) != null)
                 return false;
@@ -38,7 +38,7 @@ namespace zalrator.ConduitMaterial.Services
                     options.GUID = guid;
                 var definition = definitionGroup.Definitions.Create(options);
 
-                Binding binding = isntance
+                Binding binding = isInstance
                     ? (Binding)application.Create.NewInstanceBinding(categorySet)
                     : application.Create.NewTypeBinding(categorySet);
                 return document.ParameterBindings.Insert(definition, binding, group);

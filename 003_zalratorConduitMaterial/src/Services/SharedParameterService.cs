@@ -51,7 +51,7 @@ namespace zalrator.ConduitMaterial.Services
                 sharedParameterSetting.Group,
                 categorySet,
                 sharedParameterSetting.Description,
-                sharedParameterSetting.Isntance,
+                sharedParameterSetting.IsInstance,
                 sharedParameterSetting.Visible,
                 sharedParameterSetting.Guid
                 );
@@ -62,7 +62,7 @@ namespace zalrator.ConduitMaterial.Services
         /// </summary>
         public void CreateSharedParameter(
             Document document,
-            string name, ParameterType type, BuiltInParameterGroup group, BuiltInCategory builtInCategory, string description = "", bool isntance = true, bool visible = true, Guid guid = default)
+            string name, ParameterType type, BuiltInParameterGroup group, BuiltInCategory builtInCategory, string description = "", bool isInstance = true, bool visible = true, Guid guid = default)
         {
             // Create categorySet
             var categorySet = document.Application.Create.NewCategorySet();
@@ -76,7 +76,7 @@ namespace zalrator.ConduitMaterial.Services
                 type,
                 group,
                 categorySet,
-                description, isntance, visible, guid);
+                description, isInstance, visible, guid);
         }
         /// <summary>
         /// Same as the single-category overload but binds to several categories; an empty array
@@ -84,7 +84,7 @@ namespace zalrator.ConduitMaterial.Services
         /// </summary>
         public void CreateSharedParameter(
             Document document,
-            string name, ParameterType type, BuiltInParameterGroup group, BuiltInCategory[] builtInCategorys, string description = "", bool isntance = true, bool visible = true, Guid guid = default)
+            string name, ParameterType type, BuiltInParameterGroup group, BuiltInCategory[] builtInCategorys, string description = "", bool isInstance = true, bool visible = true, Guid guid = default)
         {
             // Create categorySet
             var categorySet = document.Application.Create.NewCategorySet();
@@ -101,7 +101,7 @@ namespace zalrator.ConduitMaterial.Services
                 type,
                 group,
                 categorySet,
-                description, isntance, visible, guid);
+                description, isInstance, visible, guid);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace zalrator.ConduitMaterial.Services
         /// <summary>
         /// True binds the parameter to instances, false to types.
         /// </summary>
-        public bool Isntance { get; set; }
+        public bool IsInstance { get; set; }
         public bool Visible { get; set; }
         public Guid Guid { get; set; }
     }

@@ -57,13 +57,13 @@ namespace zalrator.ConduitMaterial.Services.Updaters
 
             // Added and modified ids go into one list; an element reported in both would be
             // painted twice.
-            List<ElementId> addWall = new List<ElementId>();
-            addWall.AddRange(data.GetAddedElementIds());
-            addWall.AddRange(data.GetModifiedElementIds());
+            List<ElementId> elementIds = new List<ElementId>();
+            elementIds.AddRange(data.GetAddedElementIds());
+            elementIds.AddRange(data.GetModifiedElementIds());
 
             var elements =
-              from element in addWall
-              select doc.GetElement(element);
+              from elementId in elementIds
+              select doc.GetElement(elementId);
 
             try
             {

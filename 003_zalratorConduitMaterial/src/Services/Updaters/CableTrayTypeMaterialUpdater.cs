@@ -16,9 +16,9 @@ namespace zalrator.ConduitMaterial.Services.Updaters
         private readonly CableTrayMaterialService cableTrayMaterialService;
         private readonly StorageService storageService;
 
-        public CableTrayTypeMaterialUpdater(CableTrayMaterialService conduitMaterialService, StorageService storageService)
+        public CableTrayTypeMaterialUpdater(CableTrayMaterialService cableTrayMaterialService, StorageService storageService)
         {
-            this.cableTrayMaterialService = conduitMaterialService;
+            this.cableTrayMaterialService = cableTrayMaterialService;
             this.storageService = storageService;
         }
 
@@ -51,13 +51,13 @@ namespace zalrator.ConduitMaterial.Services.Updaters
         {
             var doc = data.GetDocument();
 
-            List<ElementId> addWall = new List<ElementId>();
+            List<ElementId> elementIds = new List<ElementId>();
             // Only modifications matter, because a new type has no instances yet to repaint.
-            addWall.AddRange(data.GetModifiedElementIds());
+            elementIds.AddRange(data.GetModifiedElementIds());
 
             var elements =
-              from element in addWall
-              select doc.GetElement(element);
+              from elementId in elementIds
+              select doc.GetElement(elementId);
 
             try
             {

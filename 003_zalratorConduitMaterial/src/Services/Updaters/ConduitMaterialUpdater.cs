@@ -52,13 +52,13 @@ namespace zalrator.ConduitMaterial.Services.Updaters
             var doc = data.GetDocument();
 
             // A conduit can be in both lists; it is then painted twice, which is harmless.
-            List<ElementId> addWall = new List<ElementId>();
-            addWall.AddRange(data.GetAddedElementIds());
-            addWall.AddRange(data.GetModifiedElementIds());
+            List<ElementId> elementIds = new List<ElementId>();
+            elementIds.AddRange(data.GetAddedElementIds());
+            elementIds.AddRange(data.GetModifiedElementIds());
 
             var elements =
-              from element in addWall
-              select doc.GetElement(element);
+              from elementId in elementIds
+              select doc.GetElement(elementId);
 
             try
             {

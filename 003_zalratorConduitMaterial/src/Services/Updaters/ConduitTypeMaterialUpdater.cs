@@ -52,13 +52,13 @@ namespace zalrator.ConduitMaterial.Services.Updaters
         {
             var doc = data.GetDocument();
 
-            List<ElementId> addWall = new List<ElementId>();
+            List<ElementId> elementIds = new List<ElementId>();
             // Only modified types are taken, since adding a type does not change any conduit.
-            addWall.AddRange(data.GetModifiedElementIds());
+            elementIds.AddRange(data.GetModifiedElementIds());
 
             var elements =
-              from element in addWall
-              select doc.GetElement(element);
+              from elementId in elementIds
+              select doc.GetElement(elementId);
 
             try
             {
