@@ -27,21 +27,18 @@ namespace zalrator.ConduitMaterial.Revit
         IRibbonPanelManager panelManager;
         internal IRibbonPanelManager CreatePanel(IRibbonManager ribbonManager)
         {
-            var tab = MENU_TAB;
-            var panel = MENU_PANEL;
             try
             {
                 // Creating a panel whose name already exists on the tab throws, which the catch
                 // below handles.
-                panelManager = ribbonManager.CreatePanel(tab, panel);
+                panelManager = ribbonManager.CreatePanel(MENU_TAB, MENU_PANEL);
             }
             catch
             {
                 // Suffixing the current tick count gives the panel a unique internal name, and the
                 // title is then reset so users still see the plain panel name.
-                var time = DateTime.Now.Ticks;
-                panelManager = ribbonManager.CreatePanel(tab, $"{panel} {time}");
-                panelManager.GetPanel().Title = panel;
+                panelManager = ribbonManager.CreatePanel(MENU_TAB, $"{MENU_PANEL} {DateTime.Now.Ticks}");
+                panelManager.GetPanel().Title = MENU_PANEL;
             }
             return panelManager;
         }

@@ -72,9 +72,8 @@ namespace zalrator.ConduitMaterial.Services
                 // Try register when the project has Evretec Extensible Update.
                 container.RegisterUpdaterBuilder(document);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _ = ex;
                 Debug.WriteLine($"RegisterUpdaterBuilder Fail");
             }
         }
@@ -146,9 +145,8 @@ namespace zalrator.ConduitMaterial.Services
                 // Try register when the project has Evretec Extensible Update.
                 container.RegisterUpdaterBuilder(document);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _ = ex;
                 Debug.WriteLine($"RegisterUpdaterBuilder Fail");
             }
         }

@@ -24,7 +24,6 @@ namespace zalrator.ConduitMaterial.Services
 
             // Selection is resolved lazily and enumerated inside the transaction below.
             var selectionEles = uiApp.ActiveUIDocument.Selection.GetElementIds().Select(id => document.GetElement(id));
-            var activeView = document.ActiveView;
 
             using (Transaction transaction = new Transaction(document))
             {

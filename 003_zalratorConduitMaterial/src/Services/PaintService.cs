@@ -14,9 +14,8 @@ namespace zalrator.ConduitMaterial.Services
             {
                 // Only top-level solids are painted; geometry instances and other objects are
                 // skipped.
-                if (geoObj is Solid)
+                if (geoObj is Solid solid)
                 {
-                    var solid = geoObj as Solid;
                     foreach (Face face in solid.Faces)
                     {
                         var isPainted = document.IsPainted(element.Id, face);

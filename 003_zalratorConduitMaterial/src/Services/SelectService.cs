@@ -52,8 +52,7 @@ namespace zalrator.ConduitMaterial.Services
             // Excludes types so that only instances go on to the category and parameter filters.
             elementCollector.WhereElementIsNotElementType();
 
-            var elements = elementCollector.WherePasses(categoryParamFilter).WherePasses(paramFilter).ToList();
-            return elements;
+            return elementCollector.WherePasses(categoryParamFilter).WherePasses(paramFilter).ToList();
         }
     }
 }

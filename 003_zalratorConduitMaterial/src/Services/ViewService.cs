@@ -11,8 +11,7 @@ namespace zalrator.ConduitMaterial.Services
         /// </summary>
         public View Create3dView(Document document)
         {
-            XYZ eyePosition;
-            eyePosition = new XYZ(0, 0, 1);
+            XYZ eyePosition = new XYZ(0, 0, 1);
             ViewFamilyType vft = new FilteredElementCollector(document)     
                .OfClass(typeof(ViewFamilyType))                             
                .Cast<ViewFamilyType>()
