@@ -2,7 +2,6 @@ using System;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Evretec.Abstractions.V9;
-using applicationEventArgs = Autodesk.Revit.DB.Events.RevitAPIPostDocEventArgs;
 using documentEventArgs = Autodesk.Revit.DB.Events.DocumentOpenedEventArgs;
 using progressEventArgs = Autodesk.Revit.DB.Events.ProgressChangedEventArgs;
 
@@ -65,9 +64,7 @@ namespace Evretec.Revit.ExtensibleUpdate
 
       private void OnDocumentOpened(object sender, documentEventArgs e)
       {
-         // DocumentOpenedEventArgs derives from RevitAPIPostDocEventArgs, so the cast gives the
-         // opened document.
-         var document = (e as applicationEventArgs).Document;
+         var document = e.Document;
          UnregisterUpdater(document);
          RegisterUpdater(document);
       }
