@@ -76,9 +76,9 @@ namespace zalrator.AddDomain
             XYZ min = corners[0];
             XYZ max = corners[1];
             XYZ v = max - min;
-            View Aview = doc.ActiveView;
-            XYZ view = Aview.ViewDirection;
-            XYZ up = Aview.UpDirection;
+            View activeView = doc.ActiveView;
+            XYZ view = activeView.ViewDirection;
+            XYZ up = activeView.UpDirection;
             XYZ right = up.CrossProduct(view);
 
             // Maps those fractions onto the zoom rectangle in model space; e.g. px=0.5, py=0.5

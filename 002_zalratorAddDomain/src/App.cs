@@ -238,8 +238,8 @@ namespace zalrator.AddDomain
                             // Only command types whose name contains "Command" get a button; that
                             // word is removed, so "CommandFoo" gives "Foo", which is then the key
                             // for its json, help and image files.
-                            string A = t.Name;
-                            if (A.Contains(MENU_COMMAND)) A = A.Replace(MENU_COMMAND, "");
+                            string name = t.Name;
+                            if (name.Contains(MENU_COMMAND)) name = name.Replace(MENU_COMMAND, "");
                             else continue;
 
                             PushButtonData button = new PushButtonData(t.FullName, t.Name, assemblyFile, t.FullName);
@@ -248,13 +248,13 @@ namespace zalrator.AddDomain
                             // "Project", or null, which leaves the button always enabled.
                             button.AvailabilityClassName = GetAvailabilityClassName(assem, "Project");
 
-                            button.Text = A;
-                            button.ToolTip = GetJsonName(A, MENU_TOOLTIP, "");
-                            button.LongDescription = GetJsonName(A, MENU_LONGDESCRIPTION, "");
-                            button.SetContextualHelp(GetFileHelp(GetJsonName(A, MENU_HELP, "")));
-                            ImageSource largeImage = GetFileImage(A + MENU_IMAGE);
-                            ImageSource image = GetFileImage(A + MENU_IMAGE_16);
-                            ImageSource tipimage = GetFileImage(A + MENU_IMAGE_TIP);
+                            button.Text = name;
+                            button.ToolTip = GetJsonName(name, MENU_TOOLTIP, "");
+                            button.LongDescription = GetJsonName(name, MENU_LONGDESCRIPTION, "");
+                            button.SetContextualHelp(GetFileHelp(GetJsonName(name, MENU_HELP, "")));
+                            ImageSource largeImage = GetFileImage(name + MENU_IMAGE);
+                            ImageSource image = GetFileImage(name + MENU_IMAGE_16);
+                            ImageSource tipimage = GetFileImage(name + MENU_IMAGE_TIP);
 
                             button.Image = image;
                             button.LargeImage = largeImage;
@@ -288,8 +288,8 @@ namespace zalrator.AddDomain
                     {
                         if (item.LargeImage.Height > 24)
                         {
-                            RibbonItem Ritem = ribbonPanel.AddItem(item);
-                            ribbonItemDatas.Add(Ritem);
+                            RibbonItem ribbonItem = ribbonPanel.AddItem(item);
+                            ribbonItemDatas.Add(ribbonItem);
                             buttons.Remove(item);
                         }
                     }
@@ -317,8 +317,8 @@ namespace zalrator.AddDomain
                     }
                     else
                     {
-                        RibbonItem RibbonItem = ribbonPanel.AddItem(buttons[0]);
-                        ribbonItemDatas.Add(RibbonItem);
+                        RibbonItem ribbonItem = ribbonPanel.AddItem(buttons[0]);
+                        ribbonItemDatas.Add(ribbonItem);
                         buttons.RemoveRange(0, 1);
                     }
                 }
@@ -533,7 +533,7 @@ namespace zalrator.AddDomain
             pathR = Path.Combine(assemblyPath, MENU_RESOURCES);
             if (Directory.Exists(pathR)) return pathR;
 
-            pathR = Path.Combine(new string[] { assemblyPath });
+            pathR = assemblyPath;
             if (Directory.Exists(pathR)) return pathR;
             
             return null;
