@@ -61,14 +61,14 @@ namespace zalrator.Revit.Api.Extensions
 
                 using (WebClient webClient = new WebClient())
                 {
-                    Uri _uriToDownload = new Uri(_url);
+                    Uri uriToDownload = new Uri(_url);
                     webClient.DownloadProgressChanged += WebClientDownloadProgressChanged;
                     webClient.DownloadFileCompleted += WebClientDownloadCompleted;
                     Console.WriteLine("Downloading file:");
 
                     // The task ends after the completed handler has run, so _result and File.Exists
                     // are read once the transfer is over. A failed transfer throws into the catch.
-                    webClient.DownloadFileTaskAsync(_uriToDownload, _fullPathWhereToSave).Wait();
+                    webClient.DownloadFileTaskAsync(uriToDownload, _fullPathWhereToSave).Wait();
                     return _result && File.Exists(_fullPathWhereToSave);
                 }
             }
